@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class GameIntroManager : MonoBehaviour {
+    public GameObject m_objPanelIntro;
+    public static GameIntroManager m_instance = null;
+    public static GameIntroManager Instance
+    {
+        get
+        {
+            return m_instance;
+        }
+    }
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if(Input.GetKeyDown(KeyCode.I))
+        {
+            ShowIntro(true);
+        }
+    }
+
+    public void ShowIntro(bool bShow)
+    {
+        // The panel must carry a DotweenActiveManager, which handles the show and hide.
+        m_objPanelIntro.GetComponent<DotweenActiveManager>().SetActive(bShow);
+    }
+}
