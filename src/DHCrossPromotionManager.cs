@@ -81,6 +81,7 @@ public class DHCrossPromotionManager : MonoBehaviour
 	 
 	 public void ReloadListMoreGame()
 	 {
+		m_objListMoreGame.GetComponent<DHPromoteListApps>().ReloadPromoteListApps(-1);
 	 }
 
 	 public void ShowBanner(bool bShow)
@@ -91,11 +92,10 @@ public class DHCrossPromotionManager : MonoBehaviour
         if (!DHCrossPromotionSetting.Instance.m_bIsUseCrossBanner)
             return;
 
-        // The banner object is driven through DHPromoteIcons, not DHPromoteBanner.
         if (bShow)
-            m_objBanner.GetComponent<DHPromoteIcons>().Show();
+            m_objBanner.GetComponent<DHPromoteBanner>().Show();
         else
-            m_objBanner.GetComponent<DHPromoteIcons>().Hide();
+            m_objBanner.GetComponent<DHPromoteBanner>().Hide();
 	 }
 
      public void ShowInterstitial(bool bShow)
