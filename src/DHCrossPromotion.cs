@@ -467,13 +467,11 @@ public class DHCrossPromotion : MonoBehaviour
 			}
             else if(eImgType == DHCrossPromotion.GameImageType.InterstitialLandscape)
 			{
-				// Landscape clears the portrait flag and portrait clears the landscape flag, the
-				// same pairing as in OnImageDownloaded, so both paths must change together.
-				pDHApp.m_bIsLoadingInterstitialPortrait = false;
+				pDHApp.m_bIsLoadingInterstitialLandscape = false;
 			}
             else if(eImgType == DHCrossPromotion.GameImageType.InterstitialPortrait)
 			{
-				pDHApp.m_bIsLoadingInterstitialLandscape = false;
+				pDHApp.m_bIsLoadingInterstitialPortrait = false;
 			}
 
 			Debug.LogWarning("DHCrosspromotion: Couldnt download image for " + pDHApp.m_sTitle + ", " + eImgType);
@@ -503,12 +501,12 @@ public class DHCrossPromotion : MonoBehaviour
 		else if(eImgType == DHCrossPromotion.GameImageType.InterstitialLandscape)
 		{
 			pDHApp.m_pSpriteInterstitialLandscape = spriteImg;
-			pDHApp.m_bIsLoadingInterstitialPortrait = false;
+			pDHApp.m_bIsLoadingInterstitialLandscape = false;
 		}
 		else if(eImgType == DHCrossPromotion.GameImageType.InterstitialPortrait)
 		{
 			pDHApp.m_pSpriteInterstitialPortrait = spriteImg;
-			pDHApp.m_bIsLoadingInterstitialLandscape = false;
+			pDHApp.m_bIsLoadingInterstitialPortrait = false;
 		}        
 	}
 

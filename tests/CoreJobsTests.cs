@@ -2,6 +2,7 @@ using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MenuScene;
 
 public class CoreJobsTests : HostTest
 {

@@ -1,17 +1,20 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using StandIn;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts on an empty host with a fresh persistentDataPath, and builds its objects as a scene holds them.
+/// Each test starts on an empty host with a fresh persistentDataPath, and builds its objects as a scene holds them
+/// (with the start's MenuScene). The cross-promotion server stand-in runs on a free loopback port.
 /// </summary>
 public abstract class HostTest
 {
+    static CrossPromotionServer s_pServer;
+
     protected HostTest()
     {
         Host.Reset();
@@ -19,41 +22,42 @@ public abstract class HostTest
         Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "dh-tests", Guid.NewGuid().ToString("N"));
     }
 
-    protected static GameObject Make(string sName, GameObject objParent = null, bool bActive = true)
+    protected static CrossPromotionServer Server
     {
-        GameObject obj = new GameObject(sName);
-        if (objParent != null)
-            obj.transform.SetParent(objParent.transform, false);
-        obj.SetActive(bActive);
-        return obj;
+        get
+        {
+            if (s_pServer == null)
+            {
+                s_pServer = new CrossPromotionServer(FreePort());
+                s_pServer.Start();
+            }
+            return s_pServer;
+        }
     }
 
-    protected static T Make<T>(string sName, GameObject objParent = null) where T : Component
+    protected static int FreePort()
     {
-        return Make(sName, objParent).AddComponent<T>();
+        TcpListener pListener = new TcpListener(IPAddress.Loopback, 0);
+        pListener.Start();
+        int nPort = ((IPEndPoint)pListener.LocalEndpoint).Port;
+        pListener.Stop();
+        return nPort;
     }
 
     /// <summary>
-    /// An ImageLoading with a Button, and its loading and main Images as children.
+    /// Loads the menu scene against the server; pSetUp changes fields after Awake and before Start, as the
+    /// Inspector's values would be.
     /// </summary>
-    protected static ImageLoading MakeImageLoading(string sName, GameObject objParent = null, bool bActive = true)
+    protected static DHCrossPromotion LaunchMenu(Action pSetUp = null, string sHostUrl = null)
     {
-        GameObject obj = Make(sName, objParent, bActive);
-        obj.AddComponent<Button>();
-        ImageLoading pImage = obj.AddComponent<ImageLoading>();
-        pImage.m_pImgLoading = Make<Image>(sName + "Loading", obj);
-        pImage.m_pImgMain = Make<Image>(sName + "Main", obj);
-        return pImage;
+        Host.OpenScene("MenuScene", () => MenuScene.Build(sHostUrl ?? Server.Url));
+        if (pSetUp != null)
+            pSetUp();
+        return DHCrossPromotion.Instance;
     }
 
-    protected static SoundManager MakeSoundManager()
+    protected static bool RunUntilDataReady()
     {
-        Make<UserStorage>("UserStorage");
-        SoundManager pSound = Make<SoundManager>("SoundManager");
-        pSound.m_pAudioSource = Make<AudioSource>("Sounds", pSound.gameObject);
-        pSound.m_pMusicSource = Make<AudioSource>("Music", pSound.gameObject);
-        pSound.m_listAudios.Add(new AudioClip { name = "Click" });
-        pSound.m_listMusic.Add(new AudioClip { name = "Main" });
-        return pSound;
+        return Host.RunUntil(() => DHCrossPromotion.Instance.m_bIsDataReady);
     }
 }

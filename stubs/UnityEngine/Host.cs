@@ -157,6 +157,13 @@ namespace StandIn
             return s_listObjects.FirstOrDefault(o => o.name == sName);
         }
 
+        public static List<Component> Components(GameObject pObject)
+        {
+            List<Component> list = new List<Component> { pObject.transform };
+            list.AddRange(pObject.m_listComponents);
+            return list;
+        }
+
         /// <summary>
         /// Clicks the object's Button; an exception in a listener is logged, as Unity's event system does.
         /// </summary>

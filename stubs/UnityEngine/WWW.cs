@@ -13,6 +13,7 @@ namespace UnityEngine
     {
         static readonly HttpClient s_pClient = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(10) };
 
+        string m_sUrl;
         Task m_pTask;
         byte[] m_arrBytes = new byte[0];
         string m_sError;
@@ -26,6 +27,7 @@ namespace UnityEngine
         /// </summary>
         public WWW(string url, byte[] postData)
         {
+            m_sUrl = url;
             m_pTask = Fetch(url, postData);
         }
 
@@ -80,7 +82,7 @@ namespace UnityEngine
                 bool bIsPng = arr.Length >= 24 && arr[1] == 'P' && arr[2] == 'N' && arr[3] == 'G';
                 if (!bIsPng)
                     return new Texture2D(8, 8);
-                return new Texture2D(ReadInt(arr, 16), ReadInt(arr, 20));
+                return new Texture2D(ReadInt(arr, 16), ReadInt(arr, 20)) { name = m_sUrl.Substring(m_sUrl.LastIndexOf('/') + 1) };
             }
         }
 
