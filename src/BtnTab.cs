@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tab button bound to a control panel; its focus methods are empty.
+/// Tab button bound to a control panel, which shows while the tab is focused.
 /// </summary>
 public class BtnTab : MonoBehaviour {
     public GameObject objControlPanel;
@@ -15,10 +15,14 @@ public class BtnTab : MonoBehaviour {
 
     public void SetFocusedPanel()
     {
+        isActive = true;
+        objControlPanel.SetActive(true);
     }
 
     public void SetUnfocusedPanel()
     {
+        isActive = false;
+        objControlPanel.SetActive(false);
     }
 
     // Update is called once per frame

@@ -13,7 +13,10 @@ public class GameIntroManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		if (m_instance == null)
+		{
+			m_instance = this;
+		}
 	}
 	
 	// Update is called once per frame

@@ -17,7 +17,7 @@ public class IntroSlider : MonoBehaviour {
     {
         if(m_pBtnClose == pButton)
         {
-            // Needs a GameIntroManager whose Instance is set, or this throws.
+            // Needs a GameIntroManager in the scene, which registers itself as Instance.
             GameIntroManager.Instance.ShowIntro(false);
         }
     }

@@ -68,8 +68,8 @@ public class SelectItem : MonoBehaviour,
 
     int m_nLastIndex = -1;
     /// <summary>
-    /// Stays -1 until a spriteToggle dot is switched on, so the early return in
-    /// UpdateCurrentIndicator only applies in that mode.
+    /// Stays -1 until a spriteToggle or dotZoom dot is switched on, so the early return in
+    /// UpdateCurrentIndicator only applies in those modes.
     /// </summary>
     int m_nLastDotBaseIndex = -1;
 
@@ -442,7 +442,15 @@ public class SelectItem : MonoBehaviour,
 		}
 		else if (m_eIndicatorType == IndicatorType.dotZoom)
 		{
-			
+			if (m_nLastDotBaseIndex >= 0)
+			{
+				AnimUI pLastDot = m_listObjDotBase[m_nLastDotBaseIndex].GetComponent<AnimUI>();
+				pLastDot.vScale = pLastDot.vOrgScale;
+			}
+
+			AnimUI pCurrentDot = m_listObjDotBase[m_nCurrentIndex].GetComponent<AnimUI>();
+			pCurrentDot.vScale = pCurrentDot.vOrgScale * 1.5f;
+			m_nLastDotBaseIndex = m_nCurrentIndex;
 		}
 		else if (m_eIndicatorType == IndicatorType.spriteToggle)
 		{

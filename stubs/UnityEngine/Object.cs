@@ -214,8 +214,13 @@ namespace UnityEngine
             return m_listChildren[nIndex];
         }
 
+        /// <summary>
+        /// The same parent again keeps the sibling index.
+        /// </summary>
         public void SetParent(Transform pParent, bool bWorldPositionStays = true)
         {
+            if (pParent == m_pParent)
+                return;
             Vector3 vPosition = position;
             if (m_pParent != null)
                 m_pParent.m_listChildren.Remove(this);
