@@ -144,7 +144,7 @@ public static class Program
         if (pValue is IList pList)
             return "[" + string.Join(", ", pList.Cast<object>().Select(o => Format(o, bIsTop))) + "]";
         Type pType = pValue.GetType();
-        if (bIsTop && pType.IsClass && pType.IsSerializable && pType.Assembly == typeof(DHApp).Assembly)
+        if (bIsTop && pType.IsClass && Attribute.IsDefined(pType, typeof(SerializableAttribute)) && pType.Assembly == typeof(DHApp).Assembly)
             return "{" + string.Join(", ", pType.GetFields().Select(f => f.Name + "=" + Format(f.GetValue(pValue), false))) + "}";
         return pValue.ToString();
     }

@@ -288,7 +288,7 @@ namespace StandIn
             {
                 Type t = pField.FieldType;
                 bool bIsList = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
-                bool bIsSerializable = t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly
+                bool bIsSerializable = t.IsClass && Attribute.IsDefined(t, typeof(SerializableAttribute)) && t.Assembly != typeof(object).Assembly
                                        && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
                 if (pField.GetValue(pComponent) == null && (typeof(UnityEvent).IsAssignableFrom(t) || bIsList || bIsSerializable))
                     pField.SetValue(pComponent, Activator.CreateInstance(t));
