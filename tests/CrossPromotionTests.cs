@@ -153,6 +153,11 @@ public class CrossPromotionTests : HostTest
         Assert.Empty(pPromotion.GetRandomApp(3));
     }
 
+    static GameObject[] Widgets(DHCrossPromotionManager pManager)
+    {
+        return new[] { pManager.m_objBanner, pManager.m_objInterstitial, pManager.m_objIconButtons, pManager.m_objListMoreGame, pManager.m_objListAwardGame };
+    }
+
     static int Entries(string sList)
     {
         return Host.Find(sList + "Content").transform.childCount - 1;
@@ -190,8 +195,7 @@ public class CrossPromotionTests : HostTest
         pManager.ShowIconButtons(false);
         pManager.ShowListMoreGame(false);
         pManager.ShowListAward(false);
-        foreach (GameObject obj in new[] { pManager.m_objBanner, pManager.m_objInterstitial, pManager.m_objIconButtons, pManager.m_objListMoreGame, pManager.m_objListAwardGame })
-            Assert.False(obj.activeSelf);
+        Assert.All(Widgets(pManager), obj => Assert.False(obj.activeSelf));
     }
 
     [Fact]
@@ -213,8 +217,7 @@ public class CrossPromotionTests : HostTest
         pManager.ShowIconButtons(true);
         pManager.ShowListMoreGame(true);
         pManager.ShowListAward(true);
-        foreach (GameObject obj in new[] { pManager.m_objBanner, pManager.m_objInterstitial, pManager.m_objIconButtons, pManager.m_objListMoreGame, pManager.m_objListAwardGame })
-            Assert.False(obj.activeSelf);
+        Assert.All(Widgets(pManager), obj => Assert.False(obj.activeSelf));
     }
 
     [Fact]

@@ -260,17 +260,24 @@ namespace StandIn
             s_listObjects.Add(pObject);
         }
 
-        internal static Component AddComponent(GameObject pObject, Type pType)
+        static Component NewComponent(GameObject pObject, Type pType)
         {
             Component pComponent = (Component)Activator.CreateInstance(pType);
             pComponent.m_pGameObject = pObject;
             pComponent.name = pObject.name;
-            CreateSerializedFields(pComponent);
             pObject.m_listComponents.Add(pComponent);
+            if (pComponent is MonoBehaviour pBehaviour)
+                s_listBehaviours.Add(pBehaviour);
+            return pComponent;
+        }
+
+        internal static Component AddComponent(GameObject pObject, Type pType)
+        {
+            Component pComponent = NewComponent(pObject, pType);
+            CreateSerializedFields(pComponent);
             MonoBehaviour pBehaviour = pComponent as MonoBehaviour;
             if (pBehaviour != null)
             {
-                s_listBehaviours.Add(pBehaviour);
                 if (s_listWaitingForScene != null)
                     s_listWaitingForScene.Add(pBehaviour);
                 else if (pObject.activeInHierarchy)
@@ -419,15 +426,7 @@ namespace StandIn
             dicCopies[pOriginal] = pCopy;
             dicCopies[pFrom] = pTo;
             foreach (Component pComponent in pOriginal.m_listComponents)
-            {
-                Component pComponentCopy = (Component)Activator.CreateInstance(pComponent.GetType());
-                pComponentCopy.m_pGameObject = pCopy;
-                pComponentCopy.name = pCopy.name;
-                pCopy.m_listComponents.Add(pComponentCopy);
-                if (pComponentCopy is MonoBehaviour pBehaviour)
-                    s_listBehaviours.Add(pBehaviour);
-                dicCopies[pComponent] = pComponentCopy;
-            }
+                dicCopies[pComponent] = NewComponent(pCopy, pComponent.GetType());
             foreach (Transform pChild in pFrom.m_listChildren)
                 CloneObject(pChild.gameObject, pTo, dicCopies);
             return pCopy;
