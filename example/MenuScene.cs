@@ -1,6 +1,5 @@
 // The menu scene, as Unity would load it: its objects, their components, and the fields the Inspector sets.
 using DG.Tweening;
-using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -139,8 +138,9 @@ public static class MenuScene
         pCarousel.m_objDotActive = objDotActive;
         pCarousel.m_fMinSnapDistance = 100;
 
-        Make<Image>("ProgressBar", objCanvas).fillAmount = 0;
-        Host.Find("ProgressBar").AddComponent<AnimProgressBar>();
+        Image pProgressBar = Make<Image>("ProgressBar", objCanvas);
+        pProgressBar.fillAmount = 0;
+        pProgressBar.gameObject.AddComponent<AnimProgressBar>();
 
         RateButton pRate = MakeButton<RateButton>("RateButton", objCanvas);
         pRate.GetComponent<Button>().onClick.AddListener(pRate.OnClickButtonRate);
