@@ -37,9 +37,9 @@ public class AnimProgressBar : MonoBehaviour {
 
     public void Reset()
     {
-        // Only the values are cleared; the Image keeps its current fill until the target changes.
         m_fCurrentValue = 0;
         m_fTargetValue = 0;
+        GetComponent<Image>().fillAmount = 0;
     }
 	
 	// Update is called once per frame

@@ -23,9 +23,8 @@ public class AnimUI : MonoBehaviour {
         }
         set
         {
-            // The setter writes the world position at once, but Update then treats vEndPos as an
-            // anchored position.
-            this.transform.position = value;
+            // An anchored position, as Update eases toward it.
+            GetComponent<RectTransform>().anchoredPosition = value;
             this.vEndPos = value;
         }
     }

@@ -152,7 +152,7 @@ public class DHCrossPromotion : MonoBehaviour
         yield return www;
 
         // On a network error the cached copy replaces the response. If no cache exists this is an
-        // empty string, the deserialize yields null and indexing objData throws.
+        // empty string, which parses to null and fails the load.
         string sJsonString = www.text;
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -161,24 +161,23 @@ public class DHCrossPromotion : MonoBehaviour
        
         Debug.Log("DHCrossPromotion: Project - " + sJsonString);
 
-        // The response is cached even when it came from the cache or carries a non-200 code, so an
-        // error reply overwrites the last good project data.
-        SaveCachedFile(sJsonString, m_sProjectCachedFilePath);
-
         Dictionary<string, object> objData = MiniJSON.Json.Deserialize(sJsonString) as Dictionary<string, object>;
 
         // MiniJSON returns whole numbers as long, so the cast must be to long. A missing "code"
         // key throws.
-        long nResponseCode = (long)objData["code"];
+        long nResponseCode = objData == null ? 0 : (long)objData["code"];
         if (nResponseCode != 200)
         {
-            string sError = objData["msg"] as string;
+            string sError = objData == null ? www.error : objData["msg"] as string;
             Debug.LogWarning("DHCrossPromotion: " + sError);
 
             OnLoadProjectInfoFailed.Invoke();
         }
         else
         {
+            // Only a good project is cached, so an error reply keeps the last good data.
+            SaveCachedFile(sJsonString, m_sProjectCachedFilePath);
+
             objData = objData["data"] as Dictionary<string, object>;
 
             m_pProject.m_sName              = objData["name"] as string;
@@ -263,12 +262,12 @@ public class DHCrossPromotion : MonoBehaviour
     }
 
 	/// <summary>
-	/// Appends to m_listPromoteApps without clearing it, so a second load duplicates every app. A
-	/// null parse result throws on objList.Count.
+	/// Appends to m_listPromoteApps without clearing it, so a second load duplicates every app. Text
+	/// that does not parse, such as a missing cache, counts as an empty list.
 	/// </summary>
 	private void LoadData(string sJsonString)
     {
-        List<object> objList = MiniJSON.Json.Deserialize(sJsonString) as List<object>;
+        List<object> objList = (MiniJSON.Json.Deserialize(sJsonString) as List<object>) ?? new List<object>();
         for (int i = 0; i < objList.Count ; i++)
         {
             DHApp dhApp = new DHApp();
@@ -395,7 +394,7 @@ public class DHCrossPromotion : MonoBehaviour
 
     /// <summary>
     /// The file is truncated to the new length after writing, so a shorter payload leaves no
-    /// leftover bytes. ASCII encoding turns any non-ASCII characters into '?'.
+    /// leftover bytes. The text is written as UTF-8, as LoadCachedFile reads it.
     /// </summary>
     private void SaveCachedFile(string sData, string sCachedPath)
     {
@@ -415,7 +414,7 @@ public class DHCrossPromotion : MonoBehaviour
             pFS = File.Create(sLastVersionFilePath);
         }
 
-        byte[] byteToSave = Encoding.ASCII.GetBytes(sData);
+        byte[] byteToSave = Encoding.UTF8.GetBytes(sData);
         pFS.Write(byteToSave, 0, byteToSave.Length);
         pFS.SetLength(byteToSave.Length);
 

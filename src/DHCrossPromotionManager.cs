@@ -44,8 +44,8 @@ public class DHCrossPromotionManager : MonoBehaviour
 	
     void Update()
     {
-        // Pressing A opens the award list in any build.
-        if (Input.GetKeyDown(KeyCode.A))
+        // Pressing A opens the award list, in a development build only.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.A))
         {
             ShowListAward(true);
         }

@@ -29,6 +29,8 @@ public class DotweenActiveManager : MonoBehaviour {
         {
             if (bShow)
             {
+                // A deactivation still pending from a hide must not undo this show.
+                StopAllCoroutines();
                 objDotween.SetActive(bShow);
                 // Duration(true) includes loops, so the delayed call waits the tween's full
                 // length.

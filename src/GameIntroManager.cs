@@ -21,7 +21,8 @@ public class GameIntroManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if(Input.GetKeyDown(KeyCode.I))
+        // A development build's shortcut, as the award list's key A.
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.I))
         {
             ShowIntro(true);
         }

@@ -68,8 +68,8 @@ public class SelectItem : MonoBehaviour,
 
     int m_nLastIndex = -1;
     /// <summary>
-    /// Stays -1 until a spriteToggle or dotZoom dot is switched on, so the early return in
-    /// UpdateCurrentIndicator only applies in those modes.
+    /// Stays -1 until a spriteToggle or dotZoom dot is switched on, so the early return on the
+    /// same index in UpdateCurrentIndicator only applies in those modes.
     /// </summary>
     int m_nLastDotBaseIndex = -1;
 
@@ -115,7 +115,8 @@ public class SelectItem : MonoBehaviour,
         if (m_objDotBase != null)
             m_bIsUseIndicator = true;
 
-        // GoForward and GoBackward wrap and clamp against this count, which is read only here.
+        // The children at start; GoForward and GoBackward page over m_listObjChildren, which
+        // AddItem also extends later.
         m_nListLength = m_objContent.transform.childCount;
         
         if (m_bIsInitListFromChilds)
@@ -361,7 +362,7 @@ public class SelectItem : MonoBehaviour,
         m_nCurrentIndex++;
         // Past the end, looping wraps to 0 and raises OnItemChanged. Otherwise it stays on the
         // last item with no event.
-        if (m_nCurrentIndex > m_nListLength - 1)
+        if (m_nCurrentIndex > m_listObjChildren.Count - 1)
         {
             if (m_bIsLoopSlide)
             {
@@ -372,7 +373,7 @@ public class SelectItem : MonoBehaviour,
             }
             else
             {
-                m_nCurrentIndex = m_nListLength - 1;
+                m_nCurrentIndex = m_listObjChildren.Count - 1;
             }
         }
         else
@@ -390,7 +391,7 @@ public class SelectItem : MonoBehaviour,
         {
             if (m_bIsLoopSlide)
             {
-                m_nCurrentIndex = m_nListLength - 1;
+                m_nCurrentIndex = m_listObjChildren.Count - 1;
 
                 ApplyCurrentItem();
 				OnItemChanged.Invoke();
@@ -433,7 +434,9 @@ public class SelectItem : MonoBehaviour,
 
     void UpdateCurrentIndicator()
 	{
-		if (m_nCurrentIndex == m_nLastDotBaseIndex)
+		// Dots are made at start, for the children then: a later item, or a list not made from the
+		// children, has no dot to show.
+		if (m_nCurrentIndex == m_nLastDotBaseIndex || m_nCurrentIndex >= m_listObjDotBase.Count)
 			return;
 
 		if (m_eIndicatorType == IndicatorType.dotSlide)

@@ -12,6 +12,7 @@ public class SoundManager : MonoBehaviour
     public List<AudioClip> m_listMusic;
     public AudioSource m_pAudioSource;
     public AudioSource m_pMusicSource;
+    bool m_bIsMusicPaused;
     static SoundManager m_instance = null;
     public static SoundManager Instance
     {
@@ -94,15 +95,17 @@ public class SoundManager : MonoBehaviour
     public void StopGameMusic()
     {
         m_pMusicSource.Pause();
+        m_bIsMusicPaused = true;
     }
 
     public void ResumeGameMusic()
     {
-        // UnPause is called only when the source reports isPlaying; otherwise a new random track
-        // is started.
-        if(m_pMusicSource.isPlaying)
+        // A paused source reports isPlaying false, so the pause is kept here; music that was not
+        // paused starts a new random track.
+        if(m_bIsMusicPaused)
             m_pMusicSource.UnPause();
         else
             PlayRandomMusic();
+        m_bIsMusicPaused = false;
     }
 }

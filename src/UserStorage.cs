@@ -42,9 +42,10 @@ public class UserStorage : MonoBehaviour
     public void LoadData()
     {
         // Missing keys read as 0, so music starts off until the first-launch branch below turns it
-        // on.
+        // on; a missing sound key reads as on.
         m_nBestScore = PlayerPrefs.GetInt("m_nBestScore");
         m_bUseMusic = System.Convert.ToBoolean(PlayerPrefs.GetInt("m_bUseMusic"));
+        m_bUseSound = System.Convert.ToBoolean(PlayerPrefs.GetInt("m_bUseSound", 1));
         m_nOpenAppCount = PlayerPrefs.GetInt("m_nOpenAppCount");
 
         // A stored 0 means first launch, so defaults are turned on and written once. The
@@ -62,6 +63,7 @@ public class UserStorage : MonoBehaviour
     {
         PlayerPrefs.SetInt("m_nBestScore", m_nBestScore);
         PlayerPrefs.SetInt("m_bUseMusic", System.Convert.ToInt32(m_bUseMusic));
+        PlayerPrefs.SetInt("m_bUseSound", System.Convert.ToInt32(m_bUseSound));
         PlayerPrefs.SetInt("m_nOpenAppCount", m_nOpenAppCount);
         PlayerPrefs.Save();
     }

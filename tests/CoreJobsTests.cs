@@ -29,6 +29,7 @@ public class CoreJobsTests : HostTest
         Assert.False(pSound.m_pMusicSource.isPlaying);
         pSound.ResumeGameMusic();
         Assert.True(pSound.m_pMusicSource.isPlaying);
+        Assert.Equal("AudioSource(Music): unpause", Host.Lines[^1]);
     }
 
     [Fact]
@@ -61,6 +62,7 @@ public class CoreJobsTests : HostTest
         Assert.True(pFirst.m_bUseMusic);
         pFirst.m_nBestScore = 120;
         pFirst.m_bUseMusic = false;
+        pFirst.m_bUseSound = false;
         pFirst.SaveData();
         pFirst.SaveData("coins", 25);
         pFirst.SaveData("name", "Ann");
@@ -71,6 +73,7 @@ public class CoreJobsTests : HostTest
         Assert.Equal(2, pSecond.m_nOpenAppCount);
         Assert.Equal(120, pSecond.m_nBestScore);
         Assert.False(pSecond.m_bUseMusic);
+        Assert.False(pSecond.m_bUseSound);
         Assert.Equal(25, pSecond.GetData<int>("coins"));
         Assert.Equal("Ann", pSecond.GetData<string>("name"));
         Assert.True(pSecond.GetData<bool>("vip"));
@@ -181,7 +184,7 @@ public class CoreJobsTests : HostTest
 
         pBar.Reset();
         Host.RunFrame();
-        Assert.InRange(pImage.fillAmount, 0.79f, 0.8f);
+        Assert.Equal(0f, pImage.fillAmount);
         pBar.SetTargetFillAmount(0.5f);
         Host.RunFrame();
         Assert.InRange(pImage.fillAmount, 0.05f, 0.1f);

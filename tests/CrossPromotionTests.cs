@@ -63,6 +63,12 @@ public class CrossPromotionTests : HostTest
     [Fact]
     public void UsesTheCachedDataWhenTheServerIsDown()
     {
+        int nProjectFailed = 0;
+        LaunchMenu(null, "http://127.0.0.1:" + FreePort() + "/").OnLoadProjectInfoFailed.AddListener(() => nProjectFailed++);
+        Assert.True(Host.RunUntil(() => nProjectFailed == 1));
+        Assert.DoesNotContain(Host.Lines, l => l.StartsWith("Exception"));
+
+        Host.Reset();
         LaunchMenu();
         Assert.True(RunUntilDataReady());
 
@@ -171,6 +177,11 @@ public class CrossPromotionTests : HostTest
         DHCrossPromotionManager pManager = DHCrossPromotionManager.Instance;
         Assert.True(RunUntilDataReady());
         Host.InstalledPackages.Add("com.dh.fruitlink");
+        Host.IsDebugBuild = false;
+        Host.PressKey(KeyCode.A);
+        Host.RunFrame();
+        Assert.False(pManager.m_objListAwardGame.activeSelf);
+        Host.IsDebugBuild = true;
 
         pManager.ShowBanner(true);
         pManager.ShowInterstitial(true);

@@ -19,6 +19,7 @@ public abstract class HostTest
     {
         Host.Reset();
         Host.Echo = false;
+        Host.IsDebugBuild = true;
         Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "dh-tests", Guid.NewGuid().ToString("N"));
     }
 

@@ -17,8 +17,12 @@ public class UiTests : HostTest
         LaunchMenu();
         Host.RunFrame();
         GameObject objIntro = Find("IntroPanel");
+        Host.IsDebugBuild = false;
+        Host.PressKey(KeyCode.I);
+        Host.RunFrame();
         Assert.False(objIntro.activeSelf);
 
+        Host.IsDebugBuild = true;
         Host.PressKey(KeyCode.I);
         Host.RunFrame();
         Assert.True(objIntro.activeSelf);
@@ -143,6 +147,30 @@ public class UiTests : HostTest
     }
 
     [Fact]
+    public void PagesOverItemsAddedByCode()
+    {
+        SelectItem pCarousel = LaunchCarousel(c =>
+        {
+            c.m_bIsInitListFromChilds = false;
+            foreach (Transform pChild in c.m_objContent.transform)
+                c.AddItem(pChild.gameObject);
+        });
+        Press(KeyCode.RightArrow);
+        Assert.Equal(1, pCarousel.nCurrentIndex);
+        Assert.Equal(1, m_nChanged);
+        Assert.DoesNotContain(Host.Lines, l => l.StartsWith("Exception"));
+
+        Host.Reset();
+        pCarousel = LaunchCarousel();
+        pCarousel.AddItem(MenuScene.Make<Item>("Item5").gameObject);
+        Press(KeyCode.LeftArrow);
+        Assert.Equal(5, pCarousel.nCurrentIndex);
+        Press(KeyCode.RightArrow);
+        Assert.Equal(0, pCarousel.nCurrentIndex);
+        Assert.DoesNotContain(Host.Lines, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void DragsPageInEasySlideAndSnapInSnapChild()
     {
         SelectItem pCarousel = LaunchCarousel();
@@ -159,6 +187,18 @@ public class UiTests : HostTest
         Assert.Equal(2, pCarousel.nCurrentIndex);
         Host.Drag(pCarousel.gameObject, Vector2.zero, new Vector2(20, 0));
         Assert.Equal(2, pCarousel.nCurrentIndex);
+    }
+
+    [Fact]
+    public void DotPlacedByVPositionKeepsItsAnchoredPosition()
+    {
+        LaunchCarousel();
+        Find("Dots").transform.localPosition = new Vector3(0, -100, 0);
+        Find("Dot").GetComponent<AnimUI>().vPosition = new Vector2(30, 0);
+        Host.RunFrames(10);
+        Vector2 vPosition = Find("Dot").GetComponent<RectTransform>().anchoredPosition;
+        Assert.Equal(30f, vPosition.x);
+        Assert.Equal(0f, vPosition.y);
     }
 
     [Theory]

@@ -10,6 +10,11 @@ namespace UnityEngine
 {
     public static class Debug
     {
+        /// <summary>
+        /// True in the editor and a development build; the host sets it.
+        /// </summary>
+        public static bool isDebugBuild { get; internal set; } = true;
+
         public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Host.Print("Warning: " + message); }
         public static void LogError(object message) { Host.Print("Error: " + message); }

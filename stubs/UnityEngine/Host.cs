@@ -65,6 +65,12 @@ namespace StandIn
             set { Application.s_sBundleIdentifier = value; }
         }
 
+        public static bool IsDebugBuild
+        {
+            get { return Debug.isDebugBuild; }
+            set { Debug.isDebugBuild = value; }
+        }
+
         public static void SetScreenSize(int nWidth, int nHeight)
         {
             Screen.width = nWidth;
@@ -460,6 +466,11 @@ namespace StandIn
             if (Step(pRoutine))
                 s_listRoutines.Add(pRoutine);
             return new Coroutine();
+        }
+
+        internal static void StopCoroutines(MonoBehaviour pOwner)
+        {
+            s_listRoutines.RemoveAll(r => r.m_pOwner == pOwner);
         }
 
         static bool Step(Routine pRoutine)

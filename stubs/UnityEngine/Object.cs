@@ -171,6 +171,11 @@ namespace UnityEngine
         {
             return Host.StartCoroutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Host.StopCoroutines(this);
+        }
     }
 
     public sealed class Coroutine
