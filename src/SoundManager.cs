@@ -100,9 +100,9 @@ public class SoundManager : MonoBehaviour
 
     public void ResumeGameMusic()
     {
-        // A paused source reports isPlaying false, so the pause is kept here; music that was not
-        // paused starts a new random track.
-        if(m_bIsMusicPaused)
+        // A paused source reports isPlaying false, so StopGameMusic's pause is kept as well; music
+        // that is neither playing nor paused starts a new random track.
+        if(m_pMusicSource.isPlaying || m_bIsMusicPaused)
             m_pMusicSource.UnPause();
         else
             PlayRandomMusic();
