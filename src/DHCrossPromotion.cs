@@ -313,9 +313,7 @@ public class DHCrossPromotion : MonoBehaviour
 
        Debug.Log(crossPromotionData.text);
 
-       string sJsonString = crossPromotionData.text;
-
-       LoadData(sJsonString);
+       LoadData(crossPromotionData.text);
     }
 
 	public void OpenStoreURL(DHApp pApp)
@@ -343,7 +341,6 @@ public class DHCrossPromotion : MonoBehaviour
     IEnumerator GetPromoteData(int nCatID)
     {
         Debug.Log("DHCrossPromotion: Getting promote data by category id!");
-        WWWForm form = new WWWForm();       
        
         string strRequestLink = m_sHostUrl + m_sGetAppList +
                                 "?platform=" + m_sPlatform +
@@ -571,10 +568,8 @@ public class DHCrossPromotion : MonoBehaviour
 			return null;
 		}
 		
-		int nrRandom = 0;
-		
 		// Create rand icon		
-		nrRandom = Random.Range(0, m_listPromoteApps.Count);		
+		int nrRandom = Random.Range(0, m_listPromoteApps.Count);		
 
 		return m_listPromoteApps[nrRandom];
 	}
@@ -595,10 +590,9 @@ public class DHCrossPromotion : MonoBehaviour
 
 		for (int i = 0; i < nCount; ++i)
 		{
-            int nrRandom = 0;
             // Random.Range(0, 0) returns 0. That value is unused because the empty check just
             // below breaks first.
-            nrRandom = Random.Range(0, listIndex.Count);
+            int nrRandom = Random.Range(0, listIndex.Count);
 
 			if (listIndex.Count == 0)
 			{
@@ -657,12 +651,10 @@ public class DHCrossPromotion : MonoBehaviour
         form.AddField("platform_id", m_arrDHPlatformID[(int)ePlatform]);
         form.AddField("ip", Network.connectionTesterIP);
 
-        byte[] arrayFormData = form.data;
-
         string strRequestLink = m_sHostUrl + m_sSendLog;
 
         Debug.Log("Link: " + strRequestLink);
-        WWW www = new WWW(strRequestLink, arrayFormData);
+        WWW www = new WWW(strRequestLink, form.data);
 
 
         yield return www;
