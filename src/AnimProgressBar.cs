@@ -56,7 +56,6 @@ public class AnimProgressBar : MonoBehaviour {
         // Each frame covers deltaTime*10 of the remaining gap: at 60 fps that is about 17%.
         m_fCurrentValue = Mathf.Lerp(m_fCurrentValue, m_fTargetValue, Time.deltaTime * 10);
         // GetComponent is looked up every frame, and this object needs an Image.
-        Image pBar = GetComponent<Image>();
-        pBar.fillAmount = m_fCurrentValue;
+        GetComponent<Image>().fillAmount = m_fCurrentValue;
     }
 }

@@ -297,8 +297,7 @@ public class SelectItem : MonoBehaviour,
 		// Slide
 		m_objCurrent.GetComponent<Item>().vEndPos = new Vector2(m_vObjEndPos.x, 0);
 
-        RectTransform rectTransform = m_objCurrent.GetComponent<RectTransform>();
-        rectTransform.SetAsLastSibling();
+        m_objCurrent.GetComponent<RectTransform>().SetAsLastSibling();
     }
 
     public void OnEndDrag(PointerEventData eventData)
@@ -526,10 +525,10 @@ public class SelectItem : MonoBehaviour,
             item.vEndScale = item.vOrgScale * Mathf.Clamp(m_fScaleRatio * (1.0f /Mathf.Abs(item.vEndPos.x)), 0f, 1f) ;
 
             // ROTATION
-            float fRotationZ = (item.vEndPos.x ) * 0.06f * m_fAngular * m_fAngleFactor* m_fAngleFactor;
+            float fRotationY = (item.vEndPos.x ) * 0.06f * m_fAngular * m_fAngleFactor* m_fAngleFactor;
             // The tilt about Y uses the angle factor squared. At x 402 with angular -0.2 and
             // factors of 1, 402 × 0.06 × -0.2 ≈ -4.8 degrees is added to the original angle.
-            Vector3 vRotationEnd = item.vOrgRotation.eulerAngles + new Vector3(0, fRotationZ, 0);
+            Vector3 vRotationEnd = item.vOrgRotation.eulerAngles + new Vector3(0, fRotationY, 0);
             item.vEndRotation = Quaternion.Euler(vRotationEnd);
         }
 

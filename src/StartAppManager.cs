@@ -44,8 +44,7 @@ public class StartAppManager : MonoBehaviour{
         // has an ad ready.
         StartAppWrapper.loadAd();
 
-        StartAppVideoListener _videoListener = new StartAppVideoListener();
-        StartAppWrapper.setVideoListener(_videoListener);
+        StartAppWrapper.setVideoListener(new StartAppVideoListener());
         StartAppWrapper.loadAd(StartAppWrapper.AdMode.REWARDED_VIDEO);
 
         // The banner shows right after the SDK is initialized.
