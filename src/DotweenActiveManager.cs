@@ -55,10 +55,10 @@ public class DotweenActiveManager : MonoBehaviour {
         }
     }
 
-    IEnumerator OnActivateObject(GameObject objDeactive, float fTime)
+    IEnumerator OnActivateObject(GameObject objActive, float fTime)
     {
         yield return new WaitForSeconds(fTime);
-        objDeactive.SetActive(true);
+        objActive.SetActive(true);
     }
 
     IEnumerator OnDeactivateObject(GameObject objDeactive, float fTime)

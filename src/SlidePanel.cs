@@ -21,10 +21,10 @@ public class SlidePanel : MonoBehaviour
         for (var i = 0; i < listBtnTabs.Count; i++)
         {
             // Declared inside the loop, so each listener keeps its own tab.
-            BtnTab currentBtnTab = listBtnTabs[i].GetComponent<BtnTab>();
-            currentBtnTab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            BtnTab btnTab = listBtnTabs[i].GetComponent<BtnTab>();
+            btnTab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
             {
-                OnButtonClick(currentBtnTab);
+                OnButtonClick(btnTab);
             });
         }
 
