@@ -9,7 +9,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts on an empty host with a fresh persistentDataPath, and builds its objects as a scene holds them
-/// (with the start's MenuScene). The cross-promotion server stand-in runs on a free loopback port.
+/// (with the example's MenuScene). The cross-promotion server stand-in runs on a free loopback port.
 /// </summary>
 public abstract class HostTest
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static MenuScene;
 
-public class CoreJobsTests : HostTest
+public class CoreTests : HostTest
 {
     SoundManager BuildSound()
     {
