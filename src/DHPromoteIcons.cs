@@ -16,8 +16,10 @@ public class DHPromoteIcons : DHPromoteWidget
     protected override void Reload(int nAppID)
     {
         ClearSlots();
-        List<DHApp> listApps = DHCrossPromotion.Instance.GetRandomApp(m_listIcons.Count);
-        if (nAppID != -1)
+        List<DHApp> listApps;
+        if (nAppID == -1)
+            listApps = DHCrossPromotion.Instance.GetRandomApp(m_listIcons.Count);
+        else
             listApps = new List<DHApp> { GetApp(nAppID) };
 
         for (int i = 0; i < m_listIcons.Count; ++i)
